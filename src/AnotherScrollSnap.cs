@@ -86,13 +86,29 @@ public class AnotherScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         _isReady = true;
         _scrollRect.enabled = _isReady;
 
-        // With no children the index is left as is and nothing snaps.
+        // Snaps to the page that curMode holds. With no children the index is left as is and
+        // nothing snaps.
         if (_childCenterPositions.Length > 0)
         {
-            _currentIndex = 0;
             SnapToIndex(_currentIndex);
         }
     }
+
+    /// <summary>
+    /// The current page index. Set before the snap is configured, it is the page that it opens on.
+    /// </summary>
+    public int curMode
+    {
+        get { return _currentIndex; }
+        set { _currentIndex = value; }
+    }
+
+    public void ScrollToPane(int index)
+    {
+        _currentIndex = index;
+        SnapToIndex(_currentIndex);
+    }
+
     void Update()
     {
         if (Input.GetKeyDown(KeyCode.LeftArrow))
@@ -163,6 +179,7 @@ public class AnotherScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         _lerpTo = new Vector3(_scrollContentCenter.x - childCenter.x, 0, 0);
         // Hands movement to LateUpdate until the target is reached or a drag begins.
         _isLerping = true;
+        SendMessage("OnSelectionChanged", index, SendMessageOptions.DontRequireReceiver);
     }
 
     public void OnBeginDrag(PointerEventData data)

@@ -7,6 +7,7 @@ public class ButtonEnabler : MonoBehaviour {
 	private int buttonCount;
 
 	private void Awake() {
+		GetButtons();
 	}
 
 	private void OnSelectionChanged(int curInd) {

@@ -5,5 +5,9 @@ public enum GameType
 {
     Puzzle,
     Endless,
+    /// <summary>
+    /// Surival is spelled this way in storage keys such as "Surival_HIGHSCORE". Renaming it changes
+    /// those keys.
+    /// </summary>
     Surival
 }

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class MainMenu : MonoBehaviour {
 
 	public GameObject MainPanel, SettingsPanel;
-	public SaneHorizontalSnap Level, DotType;
+	public AnotherScrollSnap Level, DotType;
 	public GameObject ButtonImages;
 	public GameObject PopUp;
 	public Slider swipeSlider;

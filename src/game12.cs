@@ -3,15 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Analytics;
 using UnityEngine.SceneManagement;
 
-
-public enum GameType
-{
-    /// <summary>
-    /// Surival is spelled this way in storage keys such as "Surival_HIGHSCORE". Renaming it changes
-    /// those keys.
-    /// </summary>
-    Puzzle,Endless,Surival
-}
 [RequireComponent(typeof (DotCreator))]
 public class GameManager : MonoBehaviour
 {
@@ -209,13 +200,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads scene index 2 by build order and resets timeScale, so the loaded scene does not start
+    /// Loads the level select, scene index 1 by build order, and resets timeScale, so the loaded scene does not start
     /// frozen.
     /// </summary>
     public void ShowLevelSelect()
     {
         SoundManager.Instance.PlayButtonSound();
-        SceneManager.LoadScene(2);
+        SceneManager.LoadScene(1);
         Time.timeScale = 1;
     }
 
