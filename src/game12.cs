@@ -200,8 +200,8 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads the level select, scene index 1 by build order, and resets timeScale, so the loaded scene does not start
-    /// frozen.
+    /// Loads the level select, scene index 1 by build order, and resets timeScale, so the loaded
+    /// scene does not start frozen.
     /// </summary>
     public void ShowLevelSelect()
     {

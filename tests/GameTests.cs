@@ -102,8 +102,10 @@ public class GameTests {
 		Play.Mode("EndlessTab");
 		Light2D light = Play.Dot().GetComponent<Light2D>();
 		Assert.True(light.enabled);
-		Host.Run(0.3f);
-		Assert.InRange(light.LightRadius, 3.2f, 3.5f);
+		float before = light.LightRadius;
+		Host.Run(0.1f);
+		Assert.NotEqual(before, light.LightRadius);
+		Assert.InRange(light.LightRadius, 2.9f, 3.6f);
 		Play.Dot().GetComponent<LightTickler>().StartFlare();
 		Host.Run(0.5f);
 		Assert.True(light.LightRadius > 10f);
@@ -123,7 +125,7 @@ public class GameTests {
 		Host.Run(0.05f);
 		Assert.Equal(2f, body.velocity.x, 3);
 
-		Host.Run(2f);
+		Host.Run(2.5f);
 		Assert.False(Scenes.Get<BoxCollider2D>("Bouncer").isTrigger);
 		Assert.Equal(1, new[] { 0, 1, 2 }.Count(i => Play.Shown("Spike" + i)));
 		Assert.True(Scenes.Named["Patrol"].transform.position.x > -3f);

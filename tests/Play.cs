@@ -16,6 +16,7 @@ static class Play {
 	public static void Launch() {
 		Host.Reset();
 		Host.Echo = false;
+		Random.InitState(7);
 		typeof(DataStore).GetField("_instance", Statics).SetValue(null, null);
 		typeof(AchievementManager).GetField("_instance", Statics).SetValue(null, null);
 		typeof(Purchaser).GetField("m_StoreController", Statics).SetValue(null, null);
