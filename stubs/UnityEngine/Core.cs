@@ -198,16 +198,10 @@ namespace UnityEngine
                 m_Enabled = value;
                 if (!awoken || !owner.activeInHierarchy)
                     return;
-                if (value && !enableSent)
-                {
-                    enableSent = true;
-                    Host.Send(this, "OnEnable");
-                }
-                else if (!value && enableSent)
-                {
-                    enableSent = false;
-                    Host.Send(this, "OnDisable");
-                }
+                if (value)
+                    Host.TurnOn(this);
+                else
+                    Host.TurnOff(this);
             }
         }
     }

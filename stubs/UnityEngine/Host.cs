@@ -221,11 +221,8 @@ namespace UnityEngine
                     b.awoken = true;
                     Send(b, "Awake");
                 }
-                if (b.enabled && !b.enableSent && go.activeInHierarchy)
-                {
-                    b.enableSent = true;
-                    Send(b, "OnEnable");
-                }
+                if (b.enabled && go.activeInHierarchy)
+                    TurnOn(b);
             }
             foreach (Transform child in go.transform.children.ToArray())
                 Awaken(child.gameObject);
@@ -236,12 +233,7 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
             {
-                Behaviour b = c as Behaviour;
-                if (b != null && b.enableSent)
-                {
-                    b.enableSent = false;
-                    Send(b, "OnDisable");
-                }
+                TurnOff(c as Behaviour);
                 foreach (Coroutine co in coroutines)
                 {
                     if (co.owner == c)
@@ -252,6 +244,24 @@ namespace UnityEngine
                 Disable(child.gameObject);
         }
 
+        /// <summary>OnEnable, unless the script has had it since its last OnDisable.</summary>
+        internal static void TurnOn(Behaviour b)
+        {
+            if (b.enableSent)
+                return;
+            b.enableSent = true;
+            Send(b, "OnEnable");
+        }
+
+        /// <summary>OnDisable, for a script that has had OnEnable.</summary>
+        internal static void TurnOff(Behaviour b)
+        {
+            if (b == null || !b.enableSent)
+                return;
+            b.enableSent = false;
+            Send(b, "OnDisable");
+        }
+
         static void DestroyNow(Object o)
         {
             if (!o.Alive)
@@ -260,9 +270,7 @@ namespace UnityEngine
             if (go == null)
             {
                 Component c = (Component)o;
-                Behaviour b = c as Behaviour;
-                if (b != null && b.enableSent)
-                    Send(b, "OnDisable");
+                TurnOff(c as Behaviour);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 return;
