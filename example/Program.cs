@@ -136,12 +136,16 @@ public static class Program {
 		GameObject newDot = GameObject.FindGameObjectWithTag("Player");
 		Say("continues: lose menu shown " + Shown("LoseMenu") + ", new dot at " + newDot.transform.position + ", swipe panel shown " + Shown("SwipePanel"));
 		Player.Swipe(0f, 200f);
-		Host.Run(1f);
+		Player.Swipe(0f, 200f);
+		Climb(newDot, 3f);
 		DieFalling(newDot);
 		Player.Press("Restart");
 		Host.Run(0.5f);
 		Say("best line at y " + Scenes.Named["BestScoreLine"].transform.position.y + ", average line at y " + Scenes.Named["AvScoreLine"].transform.position.y);
 		Player.Swipe(0f, 200f);
+		Player.Swipe(0f, 200f);
+		Player.Swipe(0f, 200f);
+		Climb(GameObject.FindGameObjectWithTag("Player"), 3f);
 		DieFalling(GameObject.FindGameObjectWithTag("Player"));
 		Player.Press("Menu");
 		Host.Run(0.1f);
@@ -149,6 +153,16 @@ public static class Program {
 		Player.Press("Leaderboard");
 	}
 
+	static void Climb(GameObject dot, float seconds) {
+		Transform camera = Scenes.Named["Main Camera"].transform;
+		float from = camera.position.y;
+		Host.Run(seconds);
+		Say("climbs at " + dot.GetComponent<Rigidbody2D>().velocity.y + ": dot at " + dot.transform.position + ", camera from y " + from.ToString("F1")
+			+ " to " + camera.position.y.ToString("F1") + ", score " + Scenes.Get<Text>("CurScore").text + ", killer at y "
+			+ Scenes.Named["Killer"].transform.position.y.ToString("F1"));
+	}
+
+	/// <summary>Stops the dot, or turns it down, and waits for the killer.</summary>
 	static void DieFalling(GameObject dot) {
 		Player.Key(KeyCode.DownArrow);
 		Player.Key(KeyCode.DownArrow);

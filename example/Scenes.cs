@@ -309,10 +309,6 @@ public static class Scenes {
 		creator.prefabs_t2 = new GameObject[] { Chunk("ChunkT2", 2, null) };
 		creator.prefabs_t3 = new GameObject[] { Chunk("ChunkT3", 3, null) };
 		creator.type3probability = 40;
-		GameObject killZone = Make("KillZone", camera, 0f, -12f);
-		Box(killZone, 20f, 2f, true);
-		killZone.AddComponent<Killer>();
-
 		Chunk("StartChunk", 3, Make("StartChunk", null, 0f, 0f));
 
 		GameObject killer = Make("Killer", null, 0f, -6f);
@@ -324,6 +320,11 @@ public static class Scenes {
 		killerMove.minVelocity = 1f;
 		killerMove.dumpFactor = 0.2f;
 		killerMove.CameraTrans = camera.transform;
+		// Under the killer, out of reach of the killer's and the camera's boxes: it removes what the
+		// killer has passed.
+		GameObject killZone = Make("KillZone", killer, 0f, -10f);
+		Box(killZone, 20f, 2f, true);
+		killZone.AddComponent<Killer>();
 	}
 
 	static void Survival() {

@@ -70,8 +70,8 @@ public class AdProvider : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// After the video the game goes on: the lose menu hides and a new dot stands where the dead one
-	/// would respawn, waiting for a swipe.
+	/// After the video the game goes on: the dead dot is destroyed and a new dot stands where it would
+	/// respawn, waiting for a swipe.
 	/// </summary>
 	public void ShowRewardedAd() {
 		if (!rewardedVideoAd.TryShowVideo()) {
@@ -82,7 +82,7 @@ public class AdProvider : MonoBehaviour {
 		GameObject deadDot = GameObject.FindGameObjectWithTag("Player");
 		EndlessRespawn respawn = deadDot.GetComponent<EndlessRespawn>();
 		Vector3 position = respawn != null ? respawn.position : Vector3.zero;
-		deadDot.SetActive(false);
+		Destroy(deadDot);
 
 		GameManager.Instance.HideLoseMenu();
 		GameManager.Instance.CreateDot(position);

@@ -20,6 +20,11 @@ public class CameraMove: MonoBehaviour {
 	/// eases back down and clamps at minVelocity.
 	/// </summary>
 	void FixedUpdate () {
+		// Searches for the dot again when the reference is lost: a rewarded continue destroys the
+		// dead dot and creates a new one.
+		if (dot == null) {
+			dot = GameObject.FindGameObjectWithTag ("Player");
+		}
 		float dotvel = dot.GetComponent<Rigidbody2D> ().velocity.y;
 
 		if (dotvel > currentVelocity) {

@@ -25,10 +25,11 @@ public class GameTests {
 		Host.Run(4f);
 		Assert.True(int.Parse(Scenes.Get<Text>("CurScore").text) >= 12);
 		Assert.True(dot.GetComponent<EndlessRespawn>().position.y >= 11f);
-		Assert.False(Scenes.Named["StartChunkRespawn"]);
 		Assert.True(GameObject.FindGameObjectWithTag("CreateNext").transform.position.y > 20f);
 		Assert.StartsWith("60 FPS", Scenes.Get<Text>("FPS").text);
 		Assert.True(Scenes.Named["Killer"].transform.position.y > -6f);
+		Assert.True(Player.PlayUntil(() => !Scenes.Named["StartChunkRespawn"], 4f));
+		Assert.True(Scenes.Named["Killer"]);
 	}
 
 	[Fact]
@@ -69,6 +70,12 @@ public class GameTests {
 		Assert.True(Play.Shown("SwipePanel"));
 		Assert.Equal(1f, Time.timeScale);
 
+		Transform camera = Scenes.Named["Main Camera"].transform;
+		float cameraY = camera.position.y;
+		Player.Swipe(0f, 200f);
+		Host.Run(1f);
+		Assert.True(camera.position.y > cameraY + 2f);
+		Player.Swipe(0f, -200f);
 		Player.Swipe(0f, -200f);
 		Play.UntilLoseMenu();
 		Assert.False(Play.Shown("Reward"));
