@@ -71,8 +71,8 @@ public class AnotherScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         // Lets the rebuilt layout land before child positions are read.
         yield return new WaitForSeconds(1f);
         // Uses the width measured before padding changed: contentWidth 1000, spacing 10 and 3
-        // children give (1000 - 29) / 3 ≈ 323.7.
-        float childWidth = (contentWidth - (spacingBetweenChild * childCount - 1)) / childCount;
+        // children give (1000 - 20) / 3 ≈ 326.7.
+        float childWidth = (contentWidth - (spacingBetweenChild * (childCount - 1))) / childCount;
 
         Vector3 childCenter = new Vector3(childWidth * 0.5f, 0, 0);
 
@@ -111,6 +111,9 @@ public class AnotherScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 
     void Update()
     {
+        if (!_isReady || _childCenterPositions.Length == 0)
+            return;
+
         if (Input.GetKeyDown(KeyCode.LeftArrow))
         {
             _currentIndex--;
@@ -202,8 +205,8 @@ public class AnotherScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     {
         if (_isReady)
         {
-            // - to make x positive and local position
-            Vector3 scrollContentCenter = -_scrollContent.localPosition;
+            // The page centre under the viewport centre, the inverse of the position SnapToIndex sets
+            Vector3 scrollContentCenter = _scrollContentCenter - _scrollContent.localPosition;
             // On release, snaps to whichever page centre is nearest.
             int closestIndex = FindClosestIndex(scrollContentCenter);
             _currentIndex = closestIndex;

@@ -33,6 +33,11 @@ public class DisplayFPS : MonoBehaviour
  
     void  Update()
     {
+        // A paused frame (time scale 0) takes no time, so there is no rate to measure.
+        if (Time.deltaTime <= 0)
+        {
+            return;
+        }
         timeleft -= Time.deltaTime;
         // Sums per-frame rates, so 10 ms and 30 ms frames average (100 + 33.3) / 2 ≈ 66.7, not 50.
         accum += Time.timeScale/Time.deltaTime;

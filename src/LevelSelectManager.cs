@@ -101,8 +101,8 @@ public class LevelSelectManager : MonoBehaviour, IBeginDragHandler, IPointerDown
 		float t = 0.01f;
 		Vector2 curPos = startPos;
 		
-		for (int i = (int)startPos.y; i < endPos; i += delta) {
-			curPos.y = i;
+		while (curPos.y != endPos) {
+			curPos.y = Mathf.MoveTowards(curPos.y, endPos, delta);
 			contentRect.anchoredPosition = curPos;
 			yield return new WaitForSeconds(t);
 		}

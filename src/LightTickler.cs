@@ -48,11 +48,11 @@ public class LightTickler : MonoBehaviour {
 			light.LightRadius -= lightDelta;
 			yield return new WaitForSeconds(frameTime);
 		}
+		pulseEnable = true;
 	}
 
 	public void StartFlare() {
 		pulseEnable = false;
 		StartCoroutine(Flare());
-		pulseEnable = true;
 	}
 }

@@ -7,8 +7,8 @@ using UnityEngine.Purchasing;
 // Deriving the Purchaser class from IStoreListener enables it to receive messages from Unity Purchasing.
 public class Purchaser : MonoBehaviour, IStoreListener
 {
-	private static IStoreController m_StoreController;          // Reference to the Purchasing system.
-	static IExtensionProvider m_StoreExtensionProvider;  // Reference to store-specific Purchasing subsystems.
+	private IStoreController m_StoreController;          // Reference to the Purchasing system.
+	IExtensionProvider m_StoreExtensionProvider;  // Reference to store-specific Purchasing subsystems.
 
 	public GameObject noAdsButtonObject;
 

@@ -28,12 +28,11 @@ public class Waypoint : MonoBehaviour
         Vector3 currentPos = transform.position;
 
         var distance = Vector3.Distance(nextPos, currentPos);
-        // Arrival means within epsPos; a step of speed*deltaTime over 0.2 can hop across that zone
-        // and never arrive.
+        // Arrival means within epsPos; a step never goes past the point, so a long one lands on it.
         if (distance > epsPos)
         {
             Vector3 direction = (nextPos - currentPos).normalized;
-            transform.position = currentPos + direction * Time.deltaTime * speed;
+            transform.position = currentPos + direction * Mathf.Min(Time.deltaTime * speed, distance);
         }
         else
         {

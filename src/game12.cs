@@ -167,6 +167,9 @@ public class GameManager : MonoBehaviour
 
     public void HideLoseMenu()
     {
+        backButtonManager.ReturnFromMenu();
+        if (BestScoreLine != null) { BestScoreLine.SetActive(true); }
+        if (AvScoreLine != null) { AvScoreLine.SetActive(true); }
         loseMenu.SetActive(false);
         pauseButton.SetActive(true);
         Time.timeScale = 1;

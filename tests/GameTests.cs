@@ -67,6 +67,10 @@ public class GameTests {
 		Assert.NotSame(dead, dot);
 		Assert.Equal(respawn, dot.transform.position);
 		Assert.False(Play.Shown("LoseMenu"));
+		Assert.True(Play.Shown("BestScoreLine"));
+		Player.Key(KeyCode.Escape);
+		Host.Step();
+		Assert.Equal("endless", Play.Scene());
 		Assert.True(Play.Shown("SwipePanel"));
 		Assert.Equal(1f, Time.timeScale);
 
@@ -136,6 +140,11 @@ public class GameTests {
 		Assert.False(Scenes.Get<BoxCollider2D>("Bouncer").isTrigger);
 		Assert.Equal(1, new[] { 0, 1, 2 }.Count(i => Play.Shown("Spike" + i)));
 		Assert.True(Scenes.Named["Patrol"].transform.position.x > -3f);
+		Transform patrol = Scenes.Named["Patrol"].transform;
+		Scenes.Get<Waypoint>("Patrol").speed = 27f;
+		Assert.True(Player.PlayUntil(() => patrol.position.x > 2.9f, 0.5f));
+		Assert.True(Player.PlayUntil(() => patrol.position.x < -2.9f, 0.5f));
+		Assert.True(Player.PlayUntil(() => patrol.position.x > 2.9f, 0.5f));
 		Assert.True(Scenes.Named["SlidingBlock"].transform.position.x > 0f);
 
 		dot.transform.position = Scenes.Named["Patrol"].transform.position;

@@ -34,15 +34,19 @@ public class MenuTests {
 	}
 
 	[Theory]
-	[InlineData(-200f, 2)]
-	[InlineData(-100f, 1)]
-	[InlineData(250f, 0)]
-	public void ADragSnapsToTheNearestPage(float dx, int page) {
-		MainMenu menu = Play.Menu();
+	[InlineData(0f, -200f, 2)]
+	[InlineData(0f, -100f, 1)]
+	[InlineData(0f, 250f, 0)]
+	[InlineData(100f, -200f, 2)]
+	public void ADragSnapsToTheNearestPage(float contentShift, float dx, int page) {
+		Play.Launch();
+		Scenes.Named["LevelContainer"].transform.localPosition += new Vector3(contentShift, 0f, 0f);
+		Host.Run(2.2f);
+		MainMenu menu = Scenes.Get<MainMenu>("Menu");
 		Player.Drag("Level", dx, 0f);
 		Host.Run(1.5f);
 		Assert.Equal(page, menu.Level.curMode);
-		float centre = -366.8f - 320f * page;
+		float centre = contentShift - 370f - 320f * page;
 		Assert.InRange(Scenes.Named["LevelContainer"].transform.localPosition.x, centre - 1f, centre + 1f);
 	}
 
@@ -159,6 +163,8 @@ public class MenuTests {
 	[Fact]
 	public void APaidNoAdsPurchaseGreysTheButtonAndStopsInterstitials() {
 		Play.Menu();
+		UnityEngine.SceneManagement.SceneManager.LoadScene("mainmenu");
+		Host.Run(0.1f);
 		StandInStore.MarkPaid("noads");
 		Player.Press("NoAds");
 		Assert.True(DataStore.Instance.HasNoAds);

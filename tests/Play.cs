@@ -19,8 +19,6 @@ static class Play {
 		Random.InitState(7);
 		typeof(DataStore).GetField("_instance", Statics).SetValue(null, null);
 		typeof(AchievementManager).GetField("_instance", Statics).SetValue(null, null);
-		typeof(Purchaser).GetField("m_StoreController", Statics).SetValue(null, null);
-		typeof(Purchaser).GetField("m_StoreExtensionProvider", Statics).SetValue(null, null);
 		((IDictionary)typeof(CachedPlayerPrefs).GetField("ints", Statics).GetValue(null)).Clear();
 		((IDictionary)typeof(CachedPlayerPrefs).GetField("strings", Statics).GetValue(null)).Clear();
 		Scenes.Register();

@@ -101,6 +101,11 @@ namespace UnityEngine
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
         public static float Sin(float f) { return (float)System.Math.Sin(f); }
         public static float Cos(float f) { return (float)System.Math.Cos(f); }
+        /// <summary>Steps current toward target by at most maxDelta, landing on it.</summary>
+        public static float MoveTowards(float current, float target, float maxDelta)
+        {
+            return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
+        }
     }
 
     public static class Random
