@@ -102,7 +102,7 @@ public class GameManager : MonoBehaviour
         {
             Analytics.CustomEvent("playerDeathOnPuzzle", new System.Collections.Generic.Dictionary<string, object>()
         {
-          { "levelsnum" , "L" + LevelManger .Instance .CurrentLevel()}
+          { "levelsnum" , "L" + LevelManger.Instance.CurrentLevel()}
         });
         }
 
