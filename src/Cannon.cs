@@ -25,7 +25,7 @@ public class Cannon : MonoBehaviour
     {
         // The bullet spawns at the first of 30 path points.
         Vector3[] points = aim.GetPoints(30);
-         GameObject go = Instantiate(bulletPrefab, points[0], Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(bulletPrefab, points[0], Quaternion.identity);
 
         BulletMove bulletScript = go.GetComponent<BulletMove>();
         // Called in the same frame as Instantiate, so points are set before the bullet's Start

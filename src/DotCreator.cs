@@ -24,7 +24,7 @@ public class DotCreator:MonoBehaviour {
         chmove.moveForceX = moveParams.x;
         chmove.moveForceY = moveParams.y;
         chmove.minVelocity = moveParams.z;
-        chmove.constantMove = moveParams.z==0?false:true;
+        chmove.constantMove = moveParams.z!=0;
 
         // Endless dots start kinematic and carry an EndlessRespawn, which tracks their respawn
         // position.
@@ -39,8 +39,7 @@ public class DotCreator:MonoBehaviour {
     public GameObject CreateDot(Vector3 position)
     {
         // DotType indexes TheDots directly, so every stored dot type needs a matching prefab slot.
-        GameObject dot =  Instantiate(TheDots[DataStore.Instance.DotType], position, Quaternion.identity)
-as GameObject;
+        GameObject dot = Instantiate(TheDots[DataStore.Instance.DotType], position, Quaternion.identity);
         return SetGameModeDot(dot);
     }
     

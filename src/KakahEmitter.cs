@@ -53,7 +53,7 @@ public class KakahEmitter : MonoBehaviour {
 			Random.Range(-force, force),
 			Random.Range(-force, force));
 
-		var part = Instantiate(deathParticle, pos, Quaternion.identity) as GameObject;
+		var part = Instantiate(deathParticle, pos, Quaternion.identity);
 		if (main != null) {
 			part.transform.parent = main.transform;
 		}

@@ -35,7 +35,7 @@ public class LevelManger : MonoBehaviour, IEndLevel {
 		}
 		currentLevel = level;
 		DataStore.Instance.CurrentPuzzleLevel = level;
-		shownLevel = Instantiate(levels[level], Vector3.zero, Quaternion.identity) as GameObject;
+		shownLevel = Instantiate(levels[level], Vector3.zero, Quaternion.identity);
 	}
 
 	/// <summary>
