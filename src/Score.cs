@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class Score : IGameEnd {
-	GameObject dot;
+	GameObject mainCamera;
 	float startPosition;
 	public Text curScoreText;
 	public Text hiScoreText;
@@ -17,8 +17,8 @@ public class Score : IGameEnd {
 	// Use this for initialization
 	void Start () {
 		// Score is measured from the main camera's height, not the dot's.
-		dot = GameObject.FindGameObjectWithTag("MainCamera");
-		startPosition = dot.transform.position.y;
+		mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
+		startPosition = mainCamera.transform.position.y;
 		// Reporting the score from this run, still 0 here, returns the stored best.
 		int hiscore = AchievementManager.Instance.endlessAchv.ReportScore (score);
 		int num = DataStore.Instance.GameCountEndless ;
@@ -37,7 +37,7 @@ public class Score : IGameEnd {
 	}
 
 	void FixedUpdate () {
-		 score = Mathf.RoundToInt (dot.transform.position.y-startPosition);
+		 score = Mathf.RoundToInt (mainCamera.transform.position.y-startPosition);
 		 curScoreText.text =  score.ToString ();
 	}
 
