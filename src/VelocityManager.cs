@@ -23,7 +23,7 @@ public class VelocityManager : MonoBehaviour
     {
         rb2 = GetComponent<Rigidbody2D>();
         float randomAngle = Random.Range(-startAngle, startAngle);
-        float radAngle = randomAngle * Mathf.PI / 180   ;
+        float radAngle = randomAngle * Mathf.Deg2Rad;
         // Points from the object toward the world origin, then rotates by a random angle within
         // plus or minus startAngle; the force grows with distance from the origin.
         Vector3 pos = -transform.position;

@@ -89,6 +89,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)System.Math.PI;
+        public const float Deg2Rad = PI / 180f;
 
         public static int FloorToInt(float f) { return (int)System.Math.Floor(f); }
         public static int CeilToInt(float f) { return (int)System.Math.Ceiling(f); }
