@@ -52,9 +52,7 @@ public class DisplayFPS : MonoBehaviour
         if( timeleft <= 0.0 )
         {
             float fpsr = accum/frames;
-            string format = System.String.Format("{0:F0} FPS <size=20>[{1} - {2}]</size>", fpsr, min, max );
-
-            uiText.text = format;
+            uiText.text = string.Format("{0:F0} FPS <size=20>[{1} - {2}]</size>", fpsr, min, max );
             timeleft = updateInterval;
             accum = 0;
             frames = 0;
